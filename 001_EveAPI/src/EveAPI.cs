@@ -118,7 +118,7 @@ namespace Eve.API
 		#region Internal variables
 		private const int UserCacheVersion = 2;
 		private const int SupportedVersion = 1;
-		private const string EveAPIURL = "api.eve-online.com";
+		public static string EveAPIURL = "api.eve-online.com";
 		private static Error success = new Error(ErrorCode.Success, "");
 		private static Error cached = new Error(ErrorCode.ResultCached, "");
 		private static Error unsupported = new Error(ErrorCode.UnsupportedVersion, "");
@@ -131,7 +131,7 @@ namespace Eve.API
 		private static Cache<Dictionary<int, string>> refTypeCache = new Cache<Dictionary<int, string>>();
 		private static Cache<List<SolarSystem>> solarSystemCache = new Cache<List<SolarSystem>>();
 
-		private static bool userCacheRetrieved = false;
+		private bool userCacheRetrieved = false;
 		private UserCache userCache = new UserCache();
 		#endregion //Internal variables
 
@@ -275,6 +275,13 @@ namespace Eve.API
 
 			if (fs == null)
 				return;
+
+			//the StaticCacheFile setter leaves a new cache file empty
+			if (fs.Length == 0)
+			{
+				fs.Close();
+				return;
+			}
 
 			BinaryFormatter bf = new BinaryFormatter();
 			bf.Binder = new CacheBinder();
@@ -720,7 +727,7 @@ namespace Eve.API
 			{
 				get
 				{
-					return (DateTime.Now + diff < CacheUntil);
+					return (DateTime.Now - diff < CacheUntil);
 				}
 			}
 		}

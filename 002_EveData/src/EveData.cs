@@ -48,7 +48,7 @@ namespace Eve.Data
             db = Database.Create(dbType, dbConnectionString);
         }
 
-        string updateURL = "http://www.updates.example/update/updatelist.xml";
+        public string UpdateURL = "http://www.updates.example/update/updatelist.xml";
 
         public bool AutomaticUpdate()
         {
@@ -68,7 +68,7 @@ namespace Eve.Data
         {
             List<Update> updateList = new List<Update>();
 
-            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(updateURL);
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(UpdateURL);
             request.Method = "GET";
             WebResponse webResponse = request.GetResponse();
             Stream stream = webResponse.GetResponseStream();
@@ -223,6 +223,7 @@ namespace Eve.Data
                     case EvePropertyType.School: return new School(db, id);
                     case EvePropertyType.Service: return new Service(db, id);
                     case EvePropertyType.Unit: return new Unit(db, id);
+                    case EvePropertyType.Universe: return new Universe(db, id);
                 }
             }
             catch
@@ -314,7 +315,7 @@ namespace Eve.Data
             {
                 List<Celestial> list = new List<Celestial>();
 
-                string sql = "SELECT * FROM mapCelestials";
+                string sql = "SELECT * FROM mapCelestialStatistics";
                 foreach (DbDataRow dr in db.ExecuteQuery(sql))
                     list.Add(new Celestial(dr));
                 return list;

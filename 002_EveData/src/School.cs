@@ -141,9 +141,9 @@ namespace Eve.Data
 				 if (agents == null)
 				 {
 					 agents = new Dictionary<int, Agent>();
-					 // agentIndex is joined onto the chrAgents row so that each Agent is built
+					 // agentIndex is joined onto the agtAgents row so that each Agent is built
 					 // from the row itself, with no further query per agent.
-					 foreach (DbDataRow dr in db.ExecuteQuery("SELECT chrAgents.*, chrSchoolAgents.agentIndex FROM chrSchoolAgents, chrAgents WHERE chrAgents.agentID=chrSchoolAgents.agentID AND chrSchoolAgents.schoolID=" + Id))
+					 foreach (DbDataRow dr in db.ExecuteQuery("SELECT agtAgents.*, chrSchoolAgents.agentIndex FROM chrSchoolAgents, agtAgents WHERE agtAgents.agentID=chrSchoolAgents.agentID AND chrSchoolAgents.schoolID=" + Id))
 					 {
 						 // If two rows share an agentIndex, the last one read is kept.
 						 agents[(int)dr["agentIndex"]] = new Agent(dr);

@@ -1,0 +1,10 @@
+<?xml version="1.0" encoding="UTF-8"?>
+<eveapi version="1">
+  <currentTime>2008-03-01 12:00:00</currentTime>
+  <result>
+    <rowset name="accounts" key="accountID" columns="accountID,accountKey,balance">
+      <row accountID="4807144" accountKey="1000" balance="190210393.87" />
+    </rowset>
+  </result>
+  <cachedUntil>2008-03-01 12:15:00</cachedUntil>
+</eveapi>
