@@ -17,4 +17,5 @@ mariadb -e "CREATE DATABASE IF NOT EXISTS evetest;
   GRANT ALL ON evetest.* TO 'eve'@'localhost';
   GRANT ALL ON evetest.* TO 'eve'@'127.0.0.1';"
 
-dotnet test Eve.slnx
+dotnet build Eve.slnx
+dotnet test Eve.slnx --no-build

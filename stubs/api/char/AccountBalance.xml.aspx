@@ -1,4 +1,5 @@
 <?xml version="1.0" encoding="UTF-8"?>
+<!-- Stand-in answer of the API server for /char/AccountBalance.xml.aspx; invented data, not the game's. -->
 <eveapi version="1">
   <currentTime>2008-03-01 12:00:00</currentTime>
   <result>
