@@ -16,8 +16,7 @@ namespace Eve.Tests
         public EveAPITests(Server server)
         {
             this.server = server;
-            if (!EveAPI.StaticCacheFile.StartsWith(server.Folder))
-                EveAPI.StaticCacheFile = Path.Combine(server.Folder, "static.dat");
+            EveAPI.StaticCacheFile = Path.Combine(server.Folder, "static.dat");
         }
 
         /// <summary>
