@@ -25,7 +25,7 @@ namespace Eve.Tests
         string Serve(string prefix, params string[] docs)
         {
             foreach (string doc in docs)
-                server.Put(Path.Combine(prefix, doc), File.ReadAllText(Path.Combine(server.Root, "stubs", "api", doc)));
+                server.Copy(Path.Combine(prefix, doc), "stubs/api/" + doc);
             EveAPI.EveAPIURL = server.Address + "/" + prefix;
             return Path.Combine(server.Folder, prefix);
         }

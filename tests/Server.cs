@@ -3,6 +3,7 @@ using System.IO;
 using System.IO.Compression;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 
 namespace Eve.Tests
 {
@@ -11,7 +12,7 @@ namespace Eve.Tests
     /// </summary>
     public class Server : IDisposable
     {
-        public readonly string Root = FindRoot();
+        readonly string Root = FindRoot();
         public readonly string Folder = Directory.CreateTempSubdirectory("eve-tests-").FullName;
         public readonly int Port;
         readonly HttpListener listener;
@@ -33,19 +34,25 @@ namespace Eve.Tests
         /// <summary>
         /// Writes a file under the served folder and returns its full path.
         /// </summary>
-        public string Put(string path, string text)
+        public string Put(string path, byte[] bytes)
         {
             string file = Path.Combine(Folder, path);
             Directory.CreateDirectory(Path.GetDirectoryName(file));
-            File.WriteAllText(file, text);
+            File.WriteAllBytes(file, bytes);
             return file;
         }
 
-        public string Put(string path, byte[] bytes)
+        public string Put(string path, string text)
         {
-            string file = Put(path, "");
-            File.WriteAllBytes(file, bytes);
-            return file;
+            return Put(path, Encoding.UTF8.GetBytes(text));
+        }
+
+        /// <summary>
+        /// Serves a file of the repository, given from its root, under the given path.
+        /// </summary>
+        public string Copy(string path, string file)
+        {
+            return Put(path, File.ReadAllBytes(Path.Combine(Root, file)));
         }
 
         /// <summary>
@@ -59,8 +66,8 @@ namespace Eve.Tests
             using (GZipStream zip = new GZipStream(gz, CompressionMode.Compress))
                 zip.Write(File.ReadAllBytes(Path.Combine(Root, data)));
             Put(name + "/data.sql.gz", gz.ToArray());
-            Put(name + "/schema.sql", File.ReadAllText(Path.Combine(Root, "002_EveData", "sql", "schema.sql")));
-            Put(name + "/orders.sql", File.ReadAllText(Path.Combine(Root, "003_EveUtility", "sql", "orders.sql")));
+            Copy(name + "/schema.sql", "002_EveData/sql/schema.sql");
+            Copy(name + "/orders.sql", "003_EveUtility/sql/orders.sql");
             Put(name + "/updatelist.xml", "<updates>"
                 + "<schemaUpdate url=\"" + url + "schema.sql\" version=\"1\" date=\"2008-03-01 00:00:00\" compression=\"none\">Schema</schemaUpdate>"
                 + "<dataUpdate url=\"" + url + "data.sql.gz\" version=\"2\" date=\"2008-03-02 00:00:00\" compression=\"gzip\">Test data</dataUpdate>"
