@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
+using System.Reflection;
 using Eve.API;
 using Xunit;
 
@@ -17,6 +19,8 @@ namespace Eve.Tests
         {
             this.server = server;
             EveAPI.StaticCacheFile = Path.Combine(server.Folder, "static.dat");
+            // The service writes a dot before decimals; read its numbers where a comma stands there.
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         }
 
         /// <summary>
@@ -72,6 +76,18 @@ namespace Eve.Tests
             Assert.Equal(EveAPI.ErrorCode.Success, EveAPI.GetRefTypes(out refTypes).Code);
             Assert.Equal(4, refTypes.Count);
             Assert.Equal("Market Transaction", refTypes[2]);
+        }
+
+        [Fact]
+        public void CorruptStaticCacheIsReadAsNoCache()
+        {
+            Serve("corrupt", "eve/RefTypes.xml.aspx");
+            File.WriteAllText(EveAPI.StaticCacheFile, "not a cache");
+            typeof(EveAPI).GetField("staticCacheRetrieved", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+            Dictionary<int, string> refTypes;
+
+            EveAPI.GetRefTypes(out refTypes);
+            Assert.Equal(4, refTypes.Count);
         }
 
         [Fact]

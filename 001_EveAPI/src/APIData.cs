@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 
 namespace Eve.API {
@@ -166,9 +167,8 @@ namespace Eve.API {
 			gender = cs["gender"].InnerText;
 			corporationName = cs["corporationName"].InnerText;
 			corporationId = long.Parse(cs["corporationID"].InnerText);
-			// Parsed with the current culture, so a locale using a comma decimal separator can
-			// misread or reject the value.
-			balance = double.Parse(cs["balance"].InnerText);
+			// Parsed in the invariant culture the service writes, whatever the machine's locale.
+			balance = double.Parse(cs["balance"].InnerText, CultureInfo.InvariantCulture);
 			foreach (XmlElement aug in cs["attributeEnhancers"].ChildNodes) {
 				attributeEnhancers.Add(new Implant(aug));
 			}
@@ -357,10 +357,10 @@ namespace Eve.API {
 				arg.Id = int.Parse(wj.Attributes["argID"+i].Value);
 				arguments.Add(arg);
 			}
-			// Amount and balance are parsed with the current culture, like the wallet balance on
+			// Amount and balance are parsed in the invariant culture, like the wallet balance on
 			// the character sheet.
-			amount = double.Parse(wj.Attributes["amount"].Value);
-			balance = double.Parse(wj.Attributes["balance"].Value);
+			amount = double.Parse(wj.Attributes["amount"].Value, CultureInfo.InvariantCulture);
+			balance = double.Parse(wj.Attributes["balance"].Value, CultureInfo.InvariantCulture);
 			reason = wj.Attributes["reason"].Value;
 		}
 	}

@@ -4,6 +4,7 @@ using System.Text;
 using System.Net;
 using System.Xml;
 using System.IO;
+using System.Globalization;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
@@ -286,14 +287,21 @@ namespace Eve.API
 			BinaryFormatter bf = new BinaryFormatter();
 			bf.Binder = new CacheBinder();
 
-			//deserialize skilltree cache
-			skillTreeCache = (Cache<List<SkillGroup>>)bf.Deserialize(fs);
+			try
+			{
+				//deserialize skilltree cache
+				skillTreeCache = (Cache<List<SkillGroup>>)bf.Deserialize(fs);
 
-			//deserialize reftypes cache
-			refTypeCache = (Cache<Dictionary<int, string>>)bf.Deserialize(fs);
+				//deserialize reftypes cache
+				refTypeCache = (Cache<Dictionary<int, string>>)bf.Deserialize(fs);
 
-			//deserialize solarsystems cache
-			solarSystemCache = (Cache<List<SolarSystem>>)bf.Deserialize(fs);
+				//deserialize solarsystems cache
+				solarSystemCache = (Cache<List<SolarSystem>>)bf.Deserialize(fs);
+			}
+			catch
+			{
+				//a corrupt cache file, or one of another format, is read as no cache
+			}
 
 			fs.Close();
 		}
@@ -554,7 +562,7 @@ namespace Eve.API
 					{
 						int id = int.Parse(entry.Attributes["accountID"].Value);
 						int key = int.Parse(entry.Attributes["accountKey"].Value);
-						double value = double.Parse(entry.Attributes["balance"].Value);
+						double value = double.Parse(entry.Attributes["balance"].Value, CultureInfo.InvariantCulture);
 
 						if (!corp)
 							key = -key;
@@ -679,8 +687,17 @@ namespace Eve.API
 				return;
 			}
 
-			//deserialize user cache
-			userCache = (UserCache)bf.Deserialize(fs);
+			//deserialize user cache - remove cache file if it can't be read
+			try
+			{
+				userCache = (UserCache)bf.Deserialize(fs);
+			}
+			catch
+			{
+				fs.Close();
+				File.Delete(UserCacheFile);
+				return;
+			}
 
 			fs.Close();
 		}
@@ -968,11 +985,12 @@ namespace Eve.API
 			stream.Write(byteArr, 0, byteArr.Length);
 			stream.Close();
 
-			WebResponse response = request.GetResponse();
-			Stream resp = response.GetResponseStream();
-
 			XmlDocument xd = new XmlDocument();
-			xd.Load(resp);
+			using (WebResponse response = request.GetResponse())
+			{
+				Stream resp = response.GetResponseStream();
+				xd.Load(resp);
+			}
 			return xd;
 		}
 

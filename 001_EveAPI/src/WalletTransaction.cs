@@ -1,5 +1,6 @@
 using System.Xml;
 using System;
+using System.Globalization;
 
 namespace Eve.API
 {
@@ -76,9 +77,10 @@ namespace Eve.API
 		/// <param name="wt">xml segment from response</param>
 		internal WalletTransaction(XmlElement wt)
 		{
-			// DateTime.Parse and the int/Double parses below use the current thread culture, so a
-			// machine with a different date format or decimal separator can misread or reject the
-			// service's values; a missing attribute throws a NullReferenceException.
+			// DateTime.Parse and the int parses below use the current thread culture, so a machine
+			// with a different date format can misread or reject the service's values; the price is
+			// read in the invariant culture the service writes. A missing attribute throws a
+			// NullReferenceException.
 			date = DateTime.Parse(wt.Attributes["transactionDateTime"].Value);
 			transactionId = int.Parse(wt.Attributes["transactionID"].Value);
 			quantity = int.Parse(wt.Attributes["quantity"].Value);
@@ -86,7 +88,7 @@ namespace Eve.API
 			type.Id = int.Parse(wt.Attributes["typeID"].Value);
 			// Price is the unit price for one item, not the total; the total is Price times
 			// Quantity, e.g. 5 items at 100.5 is 502.5.
-			price = Double.Parse(wt.Attributes["price"].Value);
+			price = Double.Parse(wt.Attributes["price"].Value, CultureInfo.InvariantCulture);
 			client.Name = wt.Attributes["clientName"].Value;
 			client.Id = int.Parse(wt.Attributes["clientID"].Value);
 			character.Name = wt.Attributes["characterName"].Value;
