@@ -52,7 +52,7 @@ namespace Eve.Tests
                 List<string> failed = new List<string>();
                 bad.OnUpdateException += (query, e) => { failed.Add(query); return stop; };
 
-                Assert.True(bad.AutomaticUpdate());
+                Assert.Equal(!stop, bad.AutomaticUpdate());
                 Assert.Equal(new[] { "THIS IS NOT SQL" }, failed);
                 Assert.Equal(stop ? new[] { "First" } : new[] { "First", "Second" }, bad.Regions.ConvertAll(r => r.Name));
                 Assert.Equal(stop ? 1 : 3, bad.Version.VersionNumber);
@@ -63,9 +63,23 @@ namespace Eve.Tests
             Assert.False(missing.AutomaticUpdate());
             string reported = "";
             missing.OnUpdateException += (query, e) => { reported = query; return true; };
-            Assert.True(missing.AutomaticUpdate());
+            Assert.False(missing.AutomaticUpdate());
             Assert.Null(reported);
             Assert.Null(missing.Version);
+        }
+
+        [Fact]
+        public void CellsConvertFromBooleanDateTimeAndNull()
+        {
+            eve.ExecuteNonQuery("CREATE TEMP TABLE cells (flag BOOLEAN, at DATETIME, count INT)");
+            eve.ExecuteNonQuery("INSERT INTO cells VALUES (1, '2008-03-01 12:00:00.250', NULL)");
+            DbDataRowCollection rows = eve.ExecuteQuery("SELECT * FROM cells");
+
+            Assert.True(rows[0]["flag"]);
+            Assert.Equal(new DateTime(2008, 3, 1, 12, 0, 0, 250), (DateTime)rows[0]["at"]);
+            Assert.True(rows.Columns["count"].DefaultValue.IsNull);
+            Assert.Equal(0, (int)rows.Columns["count"].DefaultValue);
+            Assert.Equal(0, (int)eve.ExecuteScalar("SELECT count FROM cells"));
         }
 
         [Fact]
@@ -334,10 +348,10 @@ namespace Eve.Tests
             Assert.Null(type.GetGroupDetails((Group)eve.GetProperty(18, EvePropertyType.Group)));
             Assert.Equal(5, eve.GetStation(60000001).AssemblyLines[type].Quantity);
 
-            Dictionary<RAMActivity, TL2MaterialForTypeWithActivity> materials = eve.GetType(11400).TL2Materials;
-            TL2MaterialForTypeWithActivity build = materials[(RAMActivity)eve.GetProperty(1, EvePropertyType.RAMActivity)];
-            Assert.Equal("Tritanium", build.Material.Name);
-            Assert.Equal(1000, build.Quantity);
+            Dictionary<RAMActivity, List<TL2MaterialForTypeWithActivity>> materials = eve.GetType(11400).TL2Materials;
+            List<TL2MaterialForTypeWithActivity> build = materials[(RAMActivity)eve.GetProperty(1, EvePropertyType.RAMActivity)];
+            Assert.Equal(new[] { "Tritanium", "Enriched Uranium" }, build.ConvertAll(m => m.Material.Name));
+            Assert.Equal(1000, build[0].Quantity);
             Assert.Equal("Basic Ship Manufacturing", ((InstallationType)eve.GetProperty(1, EvePropertyType.InstallationType)).AssemblyLineType.Name);
         }
     }

@@ -117,7 +117,8 @@ namespace Eve.Data
         public DbObject ExecuteScalar(string query)
         {
             IDbCommand com = GetCommand(query, connectionString);
-            return new DbObject(com.ExecuteScalar());
+            object value = com.ExecuteScalar();
+            return new DbObject((value == DBNull.Value) ? null : value);
         }
 
         /// <summary>
@@ -187,8 +188,10 @@ namespace Eve.Data
             }
             catch (Exception ex)
             {
-                // A reading failure reports the handler's return value, with null as the query.
-                return this.UpdateException(null, ex);
+                // A reading failure goes to the handler, with null as the query, and fails the
+                // update.
+                this.UpdateException(null, ex);
+                return false;
             }
 
             return true;

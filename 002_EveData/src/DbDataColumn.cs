@@ -58,7 +58,8 @@ namespace Eve.Data
         {
             this.db = db;
             this.dc = dc;
-            this.defaultValue = new DbObject(dc.DefaultValue);
+            // DBNull, the placeholder of a column without a default, is stored as null.
+            this.defaultValue = new DbObject((dc.DefaultValue == DBNull.Value) ? null : dc.DefaultValue);
         }
 
         internal Database Database

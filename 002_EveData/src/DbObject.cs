@@ -127,19 +127,23 @@ namespace Eve.Data
         }
 
         /// <summary>
-        /// Goes through the int conversion, so NULL is false, any nonzero integer is true, and text
-        /// like "True" throws.
+        /// A boolean value is returned as it is; anything else goes through the int conversion, so
+        /// NULL is false and any nonzero integer is true.
         /// </summary>
         public static implicit operator bool(DbObject v)
         {
+            if (v.value is bool)
+                return (bool)v.value;
             return ((int)v == 0) ? false : true;
         }
 
         public static implicit operator DateTime(DbObject v)
         {
-            // NULL maps to DateTime.MinValue.
+            // NULL maps to DateTime.MinValue; a DateTime value is returned whole.
             if (v.value == null)
                 return DateTime.MinValue;
+            else if (v.value is DateTime)
+                return (DateTime)v.value;
             else
                 return DateTime.Parse(v.value.ToString());
         }

@@ -55,11 +55,13 @@ namespace Eve.Data
             try
             {
                 List<Update> updates = GetUpdateList();
-                ProcessUpdateList(updates);
+                if (!ProcessUpdateList(updates))
+                    return false;
             }
             catch (System.Exception ex)
             {
-                return db.UpdateException(null, ex);
+                db.UpdateException(null, ex);
+                return false;
             }
             return true;
         }
@@ -73,14 +75,19 @@ namespace Eve.Data
             WebResponse webResponse = request.GetResponse();
             Stream stream = webResponse.GetResponseStream();
 
-            XmlDocument doc = new XmlDocument();
-            doc.Load(stream);
-            if (doc["updates"] != null)
-                foreach (XmlElement e in doc["updates"].ChildNodes)
-                    updateList.Add(new Update(e));
-
-            stream.Close();
-            webResponse.Close();
+            try
+            {
+                XmlDocument doc = new XmlDocument();
+                doc.Load(stream);
+                if (doc["updates"] != null)
+                    foreach (XmlElement e in doc["updates"].SelectNodes("*"))
+                        updateList.Add(new Update(e));
+            }
+            finally
+            {
+                stream.Close();
+                webResponse.Close();
+            }
             return updateList;
         }
 
@@ -112,13 +119,18 @@ namespace Eve.Data
             MemoryStream ms = new MemoryStream();
             byte[] buffer = new byte[4096];
             int length = 0;
-            while ((length = stream.Read(buffer, 0, 4096)) != 0)
-                ms.Write(buffer, 0, length);
+            try
+            {
+                while ((length = stream.Read(buffer, 0, 4096)) != 0)
+                    ms.Write(buffer, 0, length);
+            }
+            finally
+            {
+                // Done downloading the file
+                stream.Close();
+                webResponse.Close();
+            }
             ms.Position = 0;
-           
-            // Done downloading the file
-            stream.Close();
-            webResponse.Close();
 
             // Now process using the method specified
             if (update.CompressionType == CompressionType.GZip)
@@ -127,6 +139,7 @@ namespace Eve.Data
                 stream = ms;
 
             bool result = Update(stream);
+            stream.Close();
             if (result)
             {
                 string notes = update.Notes == null ? "" : update.Notes.Replace("'", "''");
@@ -139,7 +152,6 @@ namespace Eve.Data
                 db.ExecuteNonQuery(sql);
             }
 
-            stream.Close();
             return result;
         }
 

@@ -245,23 +245,25 @@ namespace Eve.Data
 			 }
 		}
 
-		private Dictionary<RAMActivity, TL2MaterialForTypeWithActivity> tl2Materials;
+		private Dictionary<RAMActivity, List<TL2MaterialForTypeWithActivity>> tl2Materials;
 
 		/// <summary>
-		/// One entry is kept per activity. A later row with the same activity replaces the earlier
-		/// one, and lookups depend on RAMActivity key equality.
+		/// The required materials of each activity, in row order; lookups depend on RAMActivity key
+		/// equality.
 		/// </summary>
-		public Dictionary<RAMActivity, TL2MaterialForTypeWithActivity> TL2Materials
+		public Dictionary<RAMActivity, List<TL2MaterialForTypeWithActivity>> TL2Materials
 		{
 			 get
 			 {
 				 if (tl2Materials == null)
 				 {
-					 tl2Materials = new Dictionary<RAMActivity, TL2MaterialForTypeWithActivity>();
+					 tl2Materials = new Dictionary<RAMActivity, List<TL2MaterialForTypeWithActivity>>();
 					 foreach (DbDataRow dr in db.ExecuteQuery("SELECT * FROM TL2MaterialsForTypeWithActivity WHERE typeID=" + Id))
 					 {
 						 TL2MaterialForTypeWithActivity tmfr = new TL2MaterialForTypeWithActivity(dr, this);
-						 tl2Materials[tmfr.Activity] = tmfr;
+						 if (!tl2Materials.ContainsKey(tmfr.Activity))
+							 tl2Materials[tmfr.Activity] = new List<TL2MaterialForTypeWithActivity>();
+						 tl2Materials[tmfr.Activity].Add(tmfr);
 					 }
 				 }
 				return tl2Materials;

@@ -134,4 +134,5 @@ INSERT INTO ramAssemblyLineStationCostLogs VALUES(60000001, 10, '2008-01-01 00:0
 INSERT INTO ramAssemblyLineStationCostLogs VALUES(60000001, 10, '2008-01-02 00:00:00', 0.75, 1200.0)
 INSERT INTO ramInstallationTypeDefaultContents VALUES(1, 10, 7, 10, 1000.0, 333.0, 2, 0.1, 0.2, -10.0, -5.0, -4.0, 5.0, 4.0)
 INSERT INTO TL2MaterialsForTypeWithActivity VALUES(11400, 1, 34, 1000, 1.0)
+INSERT INTO TL2MaterialsForTypeWithActivity VALUES(11400, 1, 44, 50, 1.0)
 INSERT INTO TL2MaterialsForTypeWithActivity VALUES(11400, 3, 3402, 1, 0.0)
