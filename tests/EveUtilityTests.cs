@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.SQLite;
+using System.Globalization;
 using System.IO;
 using Eve.Data;
 using Eve.Utility;
@@ -44,10 +45,12 @@ namespace Eve.Tests
         }
 
         [Fact]
-        public void LoadReadsOrdersAndDropsLinesOfAnotherFieldCount()
+        public void LoadReadsOrdersAndDropsLinesOfAnotherFieldCountOrABadValue()
         {
+            // A whole first price, a comma-decimal locale and a line whose typeID is no number.
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
             OrderList list = new OrderList();
-            list.Load(Export + "7.00,1,34,\r\n");
+            list.Load(Export.Replace("5.11,", "5,") + "7.00,1,34,\r\n" + Export.Split('\n')[2].Replace(",587,", ",x,") + "\n");
 
             Assert.Equal(2, list.Count);
             Order order = list.GetOrders()[1];
@@ -60,6 +63,7 @@ namespace Eve.Tests
             Assert.Equal("False", order.bid);
             Assert.Equal("2008-02-26 11:00:00.000", order.issued);
             Assert.Equal(4997.0m, list.GetOrder(0).volRemaining);
+            Assert.Equal(5m, list.GetOrder(0).price);
         }
 
         [Fact]

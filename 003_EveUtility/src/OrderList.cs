@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.IO;
 
 using Eve.Data;
@@ -180,9 +181,12 @@ namespace Eve.Utility {
             string[] args = line.Split(',');
 
             // Expects a trailing comma after the last field, which gives one field more than there
-            // are columns. Lines with any other count, such as blank lines, are dropped silently.
+            // are columns. Lines with any other count, such as blank lines, are dropped silently,
+            // and so are lines with a value that does not convert to its column's type.
             if (args.Length == data.Columns.Count + 1) {
-                data.Rows.Add(CopyRowData(args, data.NewRow()));
+                DataRow row = CopyRowData(args, data.NewRow());
+                if (row != null)
+                    data.Rows.Add(row);
             }
             
         }
@@ -202,13 +206,14 @@ namespace Eve.Utility {
                     try {
                         // The type is chosen from the sample value: Int32 if it parses, else
                         // decimal, else string. So "12" makes an Int32 column and "12.50" a
-                        // decimal one. DateTime is never chosen here.
+                        // decimal one, but price and volRemaining, decimal in an Order, stay
+                        // decimal. DateTime is never chosen here.
                         Convert.ToInt32(values[i]);
-                        column.DataType = typeof(Int32);
+                        column.DataType = (columns[i] == "price" || columns[i] == "volRemaining") ? typeof(decimal) : typeof(Int32);
                     }
                     catch {
                         try {
-                            Convert.ToDecimal(values[i]);
+                            Convert.ToDecimal(values[i], CultureInfo.InvariantCulture);
                             column.DataType = typeof(decimal);
                         }
                         catch {
@@ -236,14 +241,13 @@ namespace Eve.Utility {
                         else if (target.Table.Columns[i].DataType == typeof(Int32))
                             target[i] = Convert.ToInt32(source[i]);
                         else if (target.Table.Columns[i].DataType == typeof(decimal))
-                            target[i] = Convert.ToDecimal(source[i]);
+                            target[i] = Convert.ToDecimal(source[i], CultureInfo.InvariantCulture);
                         else if (target.Table.Columns[i].DataType == typeof(DateTime))
                             target[i] = Convert.ToDateTime(source[i]);
                     }
                     catch (Exception) {
-                        // Copying stops at the first value that fails to convert. That column and
-                        // the rest keep their defaults, and the partial row is still added.
-                        return target;
+                        // A value that fails to convert gives no row, so no partial row is added.
+                        return null;
                     }
                 }
             }
