@@ -117,8 +117,7 @@ namespace Eve.Data
         public DbObject ExecuteScalar(string query)
         {
             IDbCommand com = GetCommand(query, connectionString);
-            object value = com.ExecuteScalar();
-            return new DbObject((value == DBNull.Value) ? null : value);
+            return new DbObject(com.ExecuteScalar());
         }
 
         /// <summary>

@@ -58,8 +58,7 @@ namespace Eve.Data
         {
             this.db = db;
             this.dc = dc;
-            // DBNull, the placeholder of a column without a default, is stored as null.
-            this.defaultValue = new DbObject((dc.DefaultValue == DBNull.Value) ? null : dc.DefaultValue);
+            this.defaultValue = new DbObject(dc.DefaultValue);
         }
 
         internal Database Database

@@ -150,7 +150,8 @@ namespace Eve.Data
 
         public DbObject(object val)
         {
-            value = val;
+            // DBNull, as a NULL cell or a column without a default gives it, is stored as null.
+            value = (val == DBNull.Value) ? null : val;
         }
 
         /// <summary>
