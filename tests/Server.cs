@@ -66,8 +66,8 @@ namespace Eve.Tests
             using (GZipStream zip = new GZipStream(gz, CompressionMode.Compress))
                 zip.Write(File.ReadAllBytes(Path.Combine(Root, data)));
             Put(name + "/data.sql.gz", gz.ToArray());
-            Copy(name + "/schema.sql", "002_EveData/sql/schema.sql");
-            Copy(name + "/orders.sql", "003_EveUtility/sql/orders.sql");
+            Copy(name + "/schema.sql", "Eve.Data/sql/schema.sql");
+            Copy(name + "/orders.sql", "Eve.Utility/sql/orders.sql");
             Put(name + "/updatelist.xml", "<updates>"
                 + "<schemaUpdate url=\"" + url + "schema.sql\" version=\"1\" date=\"2008-03-01 00:00:00\" compression=\"none\">Schema</schemaUpdate>"
                 + "<dataUpdate url=\"" + url + "data.sql.gz\" version=\"2\" date=\"2008-03-02 00:00:00\" compression=\"gzip\">Test data</dataUpdate>"
