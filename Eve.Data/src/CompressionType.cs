@@ -1,0 +1,9 @@
+namespace Eve.Data
+{
+	internal enum CompressionType
+	{
+		Unknown,
+		None,
+		GZip,
+	}
+}

@@ -1,0 +1,9 @@
+namespace Eve.Data
+{
+	public enum DatabaseType
+	{
+		SQLite,
+		MySQL,
+		GenericSQL,
+	}
+}

@@ -1,0 +1,38 @@
+namespace Eve.Data
+{
+	public enum EvePropertyType
+	{
+		Type,
+		AgentType,
+		Division,
+		Operation,
+		StationType,
+		Graphic,
+		CorporateActivity,
+		Group,
+		Race,
+		Category,
+		MarketGroup,
+		Ancestry,
+		Bloodline,
+		AssemblyLine,
+		AssemblyLineType,
+		CharacterAttribute,
+		Attribute,
+		BlueprintType,
+		Career,
+		CareerSpeciality,
+		ControlTowerResourcePurpose,
+		Effect,
+		Flag,
+		InstallationType,
+		Landmark,
+		MetaGroup,
+		RAMActivity,
+		RAMCompletedStatus,
+		School,
+		Service,
+		Unit,
+		Universe,
+	}
+}

@@ -1,0 +1,10 @@
+namespace Eve.Data
+{
+	internal enum UpdateType
+	{
+		Unknown,
+		Schema,
+		Data,
+		Differential,
+	}
+}
