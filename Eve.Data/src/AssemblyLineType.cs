@@ -154,11 +154,11 @@ namespace Eve.Data
 		{
 			assemblyLineTypeName = (string)dr["assemblyLineTypeName"];
 			description = (string)dr["description"];
-			baseTimeMultiplier = (double)(double)dr["baseTimeMultiplier"];
-			baseMaterialMultiplier = (double)(double)dr["baseMaterialMultiplier"];
-			volume = (double)(double)dr["volume"];
+			baseTimeMultiplier = (double)dr["baseTimeMultiplier"];
+			baseMaterialMultiplier = (double)dr["baseMaterialMultiplier"];
+			volume = (double)dr["volume"];
 			activityId = (int)dr["activityID"];
-			minCostPerHour = (double)(double)dr["minCostPerHour"];
+			minCostPerHour = (double)dr["minCostPerHour"];
 		}
 	}
 }

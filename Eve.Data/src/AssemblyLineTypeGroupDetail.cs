@@ -42,8 +42,8 @@ namespace Eve.Data
 		/// </summary>
 		private void Fill(DbDataRow dr)
 		{
-			timeMultiplier = (double)(double)dr["timeMultiplier"];
-			materialMultiplier = (double)(double)dr["materialMultiplier"];
+			timeMultiplier = (double)dr["timeMultiplier"];
+			materialMultiplier = (double)dr["materialMultiplier"];
 		}
 	}
 }

@@ -177,17 +177,17 @@ namespace Eve.Data
 		{
 			regionId = (int)dr["regionID"];
 			constellationName = (string)dr["constellationName"];
-			x = (double)(double)dr["x"];
-			y = (double)(double)dr["y"];
-			z = (double)(double)dr["z"];
-			xMin = (double)(double)dr["xMin"];
-			yMin = (double)(double)dr["yMin"];
-			zMin = (double)(double)dr["zMin"];
-			xMax = (double)(double)dr["xMax"];
-			yMax = (double)(double)dr["yMax"];
-			zMax = (double)(double)dr["zMax"];
+			x = (double)dr["x"];
+			y = (double)dr["y"];
+			z = (double)dr["z"];
+			xMin = (double)dr["xMin"];
+			yMin = (double)dr["yMin"];
+			zMin = (double)dr["zMin"];
+			xMax = (double)dr["xMax"];
+			yMax = (double)dr["yMax"];
+			zMax = (double)dr["zMax"];
 			factionId = (int)dr["factionID"];
-			radius = (double)(double)dr["radius"];
+			radius = (double)dr["radius"];
 			sovereigntyDateTime = (DateTime)dr["sovereigntyDateTime"];
 			allianceId = (int)dr["allianceID"];
 			graceDateTime = (DateTime)dr["graceDateTime"];

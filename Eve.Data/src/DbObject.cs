@@ -78,7 +78,7 @@ namespace Eve.Data
         public static implicit operator uint(DbObject v)
         {
             if (v.IsNull)
-                return (uint)0;
+                return 0;
             else
                 return uint.Parse(v.value.ToString());
         }

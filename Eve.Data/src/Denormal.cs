@@ -213,12 +213,12 @@ namespace Eve.Data
 			constellationId = (int)dr["constellationID"];
 			regionId = (int)dr["regionID"];
 			orbitId = (int)dr["orbitID"];
-			x = (double)(double)dr["x"];
-			y = (double)(double)dr["y"];
-			z = (double)(double)dr["z"];
-			radius = (double)(double)dr["radius"];
+			x = (double)dr["x"];
+			y = (double)dr["y"];
+			z = (double)dr["z"];
+			radius = (double)dr["radius"];
 			itemName = (string)dr["itemName"];
-			security = (double)(double)dr["security"];
+			security = (double)dr["security"];
 			celestialIndex = (int)dr["celestialIndex"];
 			orbitIndex = (int)dr["orbitIndex"];
 		}

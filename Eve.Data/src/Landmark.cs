@@ -115,10 +115,10 @@ namespace Eve.Data
 			landmarkName = (string)dr["landmarkName"];
 			description = (string)dr["description"];
 			locationId = (int)dr["locationID"];
-			x = (double)(double)dr["x"];
-			y = (double)(double)dr["y"];
-			z = (double)(double)dr["z"];
-			radius = (double)(double)dr["radius"];
+			x = (double)dr["x"];
+			y = (double)dr["y"];
+			z = (double)dr["z"];
+			radius = (double)dr["radius"];
 			graphicId = (int)dr["graphicID"];
 			importance = (int)dr["importance"];
 			url2D = (string)dr["url2d"];

@@ -334,16 +334,16 @@ namespace Eve.Data
 			typeName = (string)dr["typeName"];
 			description = (string)dr["description"];
 			graphicId = (int)dr["graphicID"];
-			radius = (double)(double)dr["radius"];
-			mass = (double)(double)dr["mass"];
-			volume = (double)(double)dr["volume"];
-			capacity = (double)(double)dr["capacity"];
+			radius = (double)dr["radius"];
+			mass = (double)dr["mass"];
+			volume = (double)dr["volume"];
+			capacity = (double)dr["capacity"];
 			portionSize = (int)dr["portionSize"];
 			raceId = (int)dr["raceID"];
-			basePrice = (double)(double)dr["basePrice"];
+			basePrice = (double)dr["basePrice"];
 			published = (bool)dr["published"];
 			marketGroupId = (int)dr["marketGroupID"];
-			chanceOfDuplicating = (double)(double)dr["chanceOfDuplicating"];
+			chanceOfDuplicating = (double)dr["chanceOfDuplicating"];
 		}
 	}
 }
