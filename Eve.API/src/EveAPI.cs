@@ -222,7 +222,6 @@ namespace Eve.API
 			Error status = success;
 			solarSystems = new List<SolarSystem>();
 			DateTime cacheUntil;
-			SolarSystem system;
 
 			status = GetXmlResult(SendXmlRequest("/map/Sovereignty.xml.aspx"), out result, out cacheUntil);
 			if (status.Code != ErrorCode.Success) return status;
@@ -233,8 +232,7 @@ namespace Eve.API
 				{
 					foreach (XmlElement sys in element.ChildNodes)
 					{
-						system = new SolarSystem(sys);
-						solarSystems.Add(system);
+						solarSystems.Add(new SolarSystem(sys));
 					}
 				}
 			}

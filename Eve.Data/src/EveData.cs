@@ -121,7 +121,7 @@ namespace Eve.Data
             int length = 0;
             try
             {
-                while ((length = stream.Read(buffer, 0, 4096)) != 0)
+                while ((length = stream.Read(buffer, 0, buffer.Length)) != 0)
                     ms.Write(buffer, 0, length);
             }
             finally

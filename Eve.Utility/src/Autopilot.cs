@@ -31,9 +31,7 @@ namespace Eve.Utility {
                 }
                 else {
                     closed.Add(current.System.Id);
-                    List<SolarSystem> cluster = current.System.Jumps;
-
-                    foreach (SolarSystem adjacent in cluster) {
+                    foreach (SolarSystem adjacent in current.System.Jumps) {
                         if (!closed.Contains(adjacent.Id)) {
                             double g = 0;
                             double h = (goal.Location - adjacent.Location).Length;

@@ -78,9 +78,7 @@ namespace Eve.Utility {
         }
 
         public Order GetOrder(int i) {
-            Order order = CreateOrder(_data.Rows[i]);
-
-            return order;
+            return CreateOrder(_data.Rows[i]);
         }
 
         /// <summary>
@@ -192,8 +190,6 @@ namespace Eve.Utility {
         }
 
         private void LoadColumnLine(string columnLine, string dataLine, DataTable data) {
-            string type = string.Empty;
-
             // Empty header names, such as the one after a trailing comma, get no column.
             string[] columns = columnLine.Split(',');
             string[] values = dataLine.Split(',');
@@ -201,7 +197,7 @@ namespace Eve.Utility {
             // column exists
             for (int i = 0; i < values.Length; i++) {
                 if (!columns[i].Equals("")) {
-                    DataColumn column = new DataColumn(columns[i].ToString());
+                    DataColumn column = new DataColumn(columns[i]);
 
                     try {
                         // The type is chosen from the sample value: Int32 if it parses, else
